@@ -29,27 +29,24 @@ public class ProgramTests
 
         public string Screen() => Tmux("capture-pane", "-p", "-t", session);
 
-        public void WaitFor(string pattern, int seconds = 40)
-        {
-            var until = DateTime.Now.AddSeconds(seconds);
-            while (!Regex.IsMatch(Screen(), pattern))
-            {
-                if (DateTime.Now > until)
-                    Assert.Fail($"No /{pattern}/ on the screen:\n{Screen()}");
-                Thread.Sleep(200);
-            }
-        }
+        public void WaitFor(string pattern, int seconds = 40) =>
+            Until(() => Regex.IsMatch(Screen(), pattern), seconds, $"No /{pattern}/ on the screen");
 
         public int ExitCode(int seconds = 40)
         {
+            Until(() => File.Exists(exitFile) && File.ReadAllText(exitFile).Trim() != "", seconds, "The program did not end");
+            return int.Parse(File.ReadAllText(exitFile));
+        }
+
+        void Until(Func<bool> done, int seconds, string failure)
+        {
             var until = DateTime.Now.AddSeconds(seconds);
-            while (!File.Exists(exitFile) || File.ReadAllText(exitFile).Trim() == "")
+            while (!done())
             {
                 if (DateTime.Now > until)
-                    Assert.Fail($"The program did not end:\n{Screen()}");
+                    Assert.Fail($"{failure}:\n{Screen()}");
                 Thread.Sleep(200);
             }
-            return int.Parse(File.ReadAllText(exitFile));
         }
 
         public void Dispose()
