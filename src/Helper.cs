@@ -12,6 +12,8 @@ public static class Helper
 
             // Total time is length times delay: 34 characters at 50 ms take about 1.7 s.
             await Task.Delay(delay);
+            // The caret is erased again, so the next character takes its place.
+            Console.Write(showCarret ? "\b \b" : "");
         }
     }
 

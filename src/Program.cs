@@ -37,7 +37,7 @@ public class Program
             }
             // ReadKey has already echoed the key, so the row is wiped and rewritten from column 0.
             Helper.ClearRow();
-            Console.Write($"\r{input}");
+            Console.Write($"\r{string.Join("", input.Reverse())}");
         }
 
         Console.WriteLine();

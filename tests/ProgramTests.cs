@@ -7,9 +7,6 @@ namespace Birdie.Tests;
 // Each test runs the built program in its own tmux session and reads its screen.
 public class ProgramTests
 {
-    // SlowPrint follows each character with a caret, "_" or a space (a space at a row's end is not captured).
-    static string Slow(string text) => string.Join(".", text.Select(c => Regex.Escape(c.ToString())));
-
     sealed class Run : IDisposable
     {
         readonly string session = "birdie-" + Guid.NewGuid().ToString("N");
@@ -22,7 +19,7 @@ public class ProgramTests
             // The exit code goes to a file, since the echo of Escape may swallow what the screen shows next.
             Tmux("new-session", "-d", "-s", session, "-x", "200", "-y", "50",
                 $"dotnet '{program}'; echo $? > '{exitFile}'; sleep 60");
-            WaitFor(Slow("Write your name and press 'Enter'"));
+            WaitFor(Regex.Escape("Write your name and press 'Enter'"));
         }
 
         public void Keys(params string[] keys) => Tmux(["send-keys", "-t", session, .. keys]);
@@ -71,9 +68,11 @@ public class ProgramTests
     public void GreetsTheNameInTypingOrderAfterBackspace()
     {
         using var run = new Run();
-        run.Keys("BSpace", "Tomx", "BSpace", "Enter");
-        run.WaitFor(Slow("Well then, Tom..."));
-        run.WaitFor(Slow("and have a good day! :)"));
+        run.Keys("BSpace", "Tomx", "BSpace");
+        run.WaitFor(@"(?m)^Tom\s*$");
+        run.Keys("Enter");
+        run.WaitFor(Regex.Escape("Well then, Tom..."));
+        run.WaitFor(Regex.Escape("and have a good day! :)"));
     }
 
     [Fact]
@@ -82,7 +81,7 @@ public class ProgramTests
         using var run = new Run();
         run.Keys("Tom", "Escape");
         Assert.Equal(0, run.ExitCode(5));
-        Assert.DoesNotMatch(Slow("Well"), run.Screen());
+        Assert.DoesNotMatch("Well", run.Screen());
     }
 
     [Fact]
@@ -90,7 +89,7 @@ public class ProgramTests
     {
         using var run = new Run();
         run.Keys("Enter");
-        run.WaitFor(Slow("Press any key to exit!"));
+        run.WaitFor(Regex.Escape("Press any key to exit!"));
         run.Keys("q");
         run.WaitFor(Regex.Escape("Of all the keys ... you chose q"));
         Assert.Equal(0, run.ExitCode());
