@@ -30,7 +30,7 @@ public static class Helper
         Console.ForegroundColor = ConsoleColor.DarkBlue;
         await Task.Delay(250);
         // The picture is shown only on an even second. Otherwise a short string is printed.
-        var pu = DateTime.Now.Second % 2 == 0
+        var art = DateTime.Now.Second % 2 == 0
             ? @"
             _.--~~'~~--._         __
          _-'~  _.-~~-._ ~'-_    //|___n___
@@ -43,7 +43,7 @@ public static class Helper
       ~  ~   ~          ~  (_/ ~  ~   ~
 ___________________________________________"
             : "\"__________";
-        await SlowPrint(pu, 15);
+        await SlowPrint(art, 15);
         // Restores the color that Run sets before its other output.
         Console.ForegroundColor = ConsoleColor.Magenta;
     }
