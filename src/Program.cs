@@ -59,10 +59,10 @@ public class Program
         await Task.Delay(5000);
         Console.Clear();
         await Helper.SlowPrint("Press any key to exit!");
-        var key2 = Console.ReadKey();
+        var exitKey = Console.ReadKey();
         Console.Clear();
         // No caret here, so nothing trails the chosen key.
-        await Helper.SlowPrint($"Of all the keys ... you chose {key2.KeyChar}", showCarret: false);
+        await Helper.SlowPrint($"Of all the keys ... you chose {exitKey.KeyChar}", showCarret: false);
 
         await Task.Delay(1000);
 
